@@ -7,7 +7,8 @@ using System.Collections.Generic;
 
 public class GameAnalytics : MonoBehaviour {
 
-    private string URL = "http://203.0.113.10:12000/Save.aspx?data={0}";
+    public string URL = "http://203.0.113.10:12000/Save.aspx?data={0}";
+    public string DeveloperURL = "http://192.168.1.153:12000/Save.aspx?data={0}";
     // Use this for initialization
     void Start () {
 	}
@@ -39,7 +40,7 @@ public class GameAnalytics : MonoBehaviour {
 
             if (isDeveloper)
             {
-                url = string.Format("http://192.168.1.153:12000/Save.aspx?data={0}", WWW.EscapeURL(dB64));
+                url = string.Format(DeveloperURL, WWW.EscapeURL(dB64));
             }
             else
             {
