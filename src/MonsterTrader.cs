@@ -4,26 +4,9 @@ using UnityEngine;
 /// The trader buys units from the player and, dragged onto a pile, sells one unit to it for Price
 /// coins. After a drag he goes back to where he stands.
 /// </summary>
-public class MonsterTrader : Actor
+public class MonsterTrader : DragActor
 {
     public int Price = 3;
-
-    private bool _dragging;
-    private Vector3 _homePosition;
-
-    void Update()
-    {
-        if (_dragging)
-        {
-            transform.position = PointerPosition();
-        }
-    }
-
-    public void OnBeginTouch()
-    {
-        _homePosition = transform.position;
-        _dragging = true;
-    }
 
     public void OnEndTouch(RaycastHit2D[] hits)
     {

@@ -6,13 +6,11 @@ using System.Collections.Generic;
 /// A spell is dragged onto its target and used up: Fire fills a kettle's fire, HeavenLight saves a
 /// soul. Dropped anywhere else it goes back.
 /// </summary>
-public class Spell : Actor
+public class Spell : DragActor
 {
     private static List<Spell> _spells = new List<Spell>();
 
     private string _style;
-    private bool _dragging;
-    private Vector3 _homePosition;
 
     public static void Create(XmlNode node)
     {
@@ -30,20 +28,6 @@ public class Spell : Actor
     public static void Init()
     {
         _spells.Clear();
-    }
-
-    void Update()
-    {
-        if (_dragging)
-        {
-            transform.position = PointerPosition();
-        }
-    }
-
-    public void OnBeginTouch()
-    {
-        _homePosition = transform.position;
-        _dragging = true;
     }
 
     public void OnEndTouch(RaycastHit2D[] hits)
