@@ -45,6 +45,9 @@ public class Resource : Actor
         _capacityText.text = Capacity.ToString();
     }
 
+    /// <summary>
+    /// Nothing moves: the unit is taken only where it is dropped.
+    /// </summary>
     public void OnBeginTouch()
     {
     }
