@@ -66,9 +66,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool mute;
-		public bool isPlaying;
 
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { Engine.Sounds.Add(clip.name); }
 	}
