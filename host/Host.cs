@@ -12,9 +12,13 @@ public class Host
 {
 	const int FPS = 60;
 
-	public Host()
+	/// <summary>
+	/// Starts the game with the player preferences kept in prefsFile, or with none when it is null.
+	/// </summary>
+	public Host(string prefsFile = null)
 	{
 		Engine.Reset();
+		PlayerPrefs.KeepIn(prefsFile);
 		Scenes.RegisterAssets();
 		Engine.SceneLoader = Scenes.Build;
 		Application.LoadLevel("scMenu");

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 /// <summary>
 /// Starts the game and reads commands from standard input, one a line, until its end; a report
@@ -8,7 +9,8 @@ public static class Program
 {
 	public static void Main()
 	{
-		Host host = new Host();
+		// Per user, as the engine keeps a game's preferences.
+		Host host = new Host(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SoulKettles", "PlayerPrefs.json"));
 		Console.Write(host.Report());
 		string line;
 		while ((line = Console.ReadLine()) != null)

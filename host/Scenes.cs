@@ -136,7 +136,9 @@ public static class Scenes
 		{
 			Obj("CoinFly" + i, 10 * i, 0, coins, "Untagged", typeof(SpriteRenderer));
 		}
-		Prefab("FireEnd_Particle", "Untagged", typeof(ParticleSystem), typeof(DestroyPatricleAtLifetime));
+		SortingLayerOrder fireEndSort = Prefab("FireEnd_Particle", "Untagged", typeof(ParticleSystem), typeof(DestroyPatricleAtLifetime), typeof(SortingLayerOrder)).GetComponent<SortingLayerOrder>();
+		fireEndSort.SortingLayer = "Foreground";
+		fireEndSort.Order = 1;
 		Prefab("ParticleStar", "Untagged", typeof(ParticleSystem));
 
 		foreach (string station in new[] { "Wheel", "Wood", "Coal", "Pump", "Cage" })

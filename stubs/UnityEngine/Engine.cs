@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -37,7 +38,7 @@ namespace UnityEngine
 			Unload();
 			Assets.Clear();
 			Sounds.Clear();
-			PlayerPrefs.DeleteAll();
+			PlayerPrefs.KeepIn(null);
 			Input.Reset();
 			Time.timeScale = 1;
 			LevelToLoad = SceneName = null;
@@ -315,11 +316,28 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Kept in memory for the run.
+	/// Kept in memory for the run, and in a file between runs when the host names one.
 	/// </summary>
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, string> _values = new Dictionary<string, string>();
+		static string _file;
+
+		/// <summary>
+		/// Starts afresh from the file's values, or empty when there is no file or it is null.
+		/// </summary>
+		public static void KeepIn(string file)
+		{
+			_file = file;
+			_values.Clear();
+			if (file != null && File.Exists(file))
+			{
+				foreach (KeyValuePair<string, string> pair in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)))
+				{
+					_values[pair.Key] = pair.Value;
+				}
+			}
+		}
 
 		public static string GetString(string key)
 		{
@@ -327,9 +345,15 @@ namespace UnityEngine
 			return _values.TryGetValue(key, out value) ? value : string.Empty;
 		}
 
-		public static void SetString(string key, string value) { _values[key] = value; }
-
-		public static void DeleteAll() { _values.Clear(); }
+		public static void SetString(string key, string value)
+		{
+			_values[key] = value;
+			if (_file != null)
+			{
+				Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(_file)));
+				File.WriteAllText(_file, JsonSerializer.Serialize(_values));
+			}
+		}
 	}
 
 	public static class SystemInfo
