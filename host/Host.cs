@@ -17,8 +17,7 @@ public class Host
 	/// </summary>
 	public Host(string prefsFile = null)
 	{
-		Engine.Reset();
-		PlayerPrefs.KeepIn(prefsFile);
+		Engine.Reset(prefsFile);
 		Scenes.RegisterAssets();
 		Engine.SceneLoader = Scenes.Build;
 		Application.LoadLevel("scMenu");

@@ -31,14 +31,15 @@ namespace UnityEngine
 		static GameObject _pressed;
 
 		/// <summary>
-		/// A new run: no scene, no assets, empty player preferences.
+		/// A new run: no scene, no assets, the player preferences kept in prefsFile, or empty ones when it
+		/// is null.
 		/// </summary>
-		public static void Reset()
+		public static void Reset(string prefsFile)
 		{
 			Unload();
 			Assets.Clear();
 			Sounds.Clear();
-			PlayerPrefs.KeepIn(null);
+			PlayerPrefs.KeepIn(prefsFile);
 			Input.Reset();
 			Time.timeScale = 1;
 			LevelToLoad = SceneName = null;
@@ -326,7 +327,7 @@ namespace UnityEngine
 		/// <summary>
 		/// Starts afresh from the file's values, or empty when there is no file or it is null.
 		/// </summary>
-		public static void KeepIn(string file)
+		internal static void KeepIn(string file)
 		{
 			_file = file;
 			_values.Clear();
