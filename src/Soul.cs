@@ -97,14 +97,19 @@ public class Soul : Actor
 
     public void Save()
     {
+        LeaveStation();
+        Game.SoulsSaved++;
+        Game.Play(Game.game.SoundSoul_Saved);
+        Mode = eSoulMode.SM_Leave;
+    }
+
+    void LeaveStation()
+    {
         if (_station != null)
         {
             _station.Remove(this);
             _station = null;
         }
-        Game.SoulsSaved++;
-        Game.Play(Game.game.SoundSoul_Saved);
-        Mode = eSoulMode.SM_Leave;
     }
 
     public void OnBeginTouch()
@@ -115,11 +120,7 @@ public class Soul : Actor
         }
         _homePosition = transform.position;
         _homeStation = _station;
-        if (_station != null)
-        {
-            _station.Remove(this);
-            _station = null;
-        }
+        LeaveStation();
         Mode = eSoulMode.SM_Drag;
     }
 
