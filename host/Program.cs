@@ -10,7 +10,7 @@ public static class Program
 	public static void Main()
 	{
 		// Per user, as the engine keeps a game's preferences.
-		Host host = new Host(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SoulKettles", "PlayerPrefs.json"));
+		Host host = new Host(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "SoulKettles", "PlayerPrefs.json"));
 		Console.Write(host.Report());
 		string line;
 		while ((line = Console.ReadLine()) != null)

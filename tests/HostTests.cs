@@ -12,14 +12,16 @@ public class HostTests
 		TextWriter stdout = Console.Out;
 		string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
 		string folder = Directory.CreateTempSubdirectory().FullName;
+		string file = Path.Combine(folder, "data", "SoulKettles", "PlayerPrefs.json");
 		StringWriter output = new StringWriter();
 		try
 		{
-			// The start keeps progress in the user's data folder: a temporary one here.
-			Environment.SetEnvironmentVariable("XDG_DATA_HOME", folder);
+			// The start keeps progress in the user's data folder: a temporary one here, not made yet.
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(folder, "data"));
 			Console.SetIn(new StringReader("click btnPlay\n"));
 			Console.SetOut(output);
 			Program.Main();
+			Assert.True(File.Exists(file));
 		}
 		finally
 		{
