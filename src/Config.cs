@@ -49,12 +49,12 @@ public class Config : MonoBehaviour {
     }
   }
 
-  static public void NextLevel(int set, int level) {
+  static public void NextLevel(ref int set, ref int level) {
     if (level > 19) {
       set++;
+      level = 0;
       if (set > 4) {
         set = 0;
-        level = 0;
       }
     }
   }

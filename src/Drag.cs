@@ -141,9 +141,10 @@ public class Drag : MonoBehaviour
 				// slows near the target.
 				float speed = Time.deltaTime * 5.0f; 
 				transform.position = Vector3.Lerp(transform.position, _endPosition, speed);
-				// STOP is reached only when y equals the target exactly.
-				if (transform.position.y == _endPosition.y)
+				// Lerp never quite closes the gap, so within half a unit the strip snaps onto the target.
+				if (Mathf.Abs(transform.position.y - _endPosition.y) < 0.5f)
 				{
+					transform.position = _endPosition;
 					_state = eState.STOP;
 				}
 			}

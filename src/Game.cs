@@ -298,7 +298,6 @@ public class Game : MonoBehaviour
                         break;
 
                     }
-                    _activeSoul.OnEndTouch(goStation);
                 }
 
                 _activeSoul.OnEndTouch(goStation);

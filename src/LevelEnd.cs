@@ -172,7 +172,7 @@ public class LevelEnd : MonoBehaviour
         s.Play();	
 	}
 	
-	void Destroy()
+	void OnDestroy()
 	{
 	    _btnNext.MouseUpAsButtonEvent -= new Button.EventHandler_MouseUpAsButton(BtnNext_OnMouseUpAsButton);
 	}

@@ -127,6 +127,7 @@ public class Menu : MonoBehaviour
 			_Unlock[2] == 1 &&
 			_Unlock[3] == 3)
 		{		
+			_Unlock.Clear();
 			_Text3.text = "D";
 			
 	        GameAnalytics ga = GetComponent<GameAnalytics>();

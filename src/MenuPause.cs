@@ -53,10 +53,13 @@ public class MenuPause : MonoBehaviour
 		_fY = HidePositionY;
 	}
 	
-	void Destroy()
+	void OnDestroy()
 	{
 		_btnPause.MouseUpAsButtonEvent -= new Button.EventHandler_MouseUpAsButton(BtnPause_OnMouseUpAsButton);
+        _btnReplay.MouseUpAsButtonEvent -= new Button.EventHandler_MouseUpAsButton(BtnReplay_OnMouseUpAsButton);
         _btnContinue.MouseUpAsButtonEvent -= new Button.EventHandler_MouseUpAsButton(BtnContinue_OnMouseUpAsButton);
+		_btnLevels.MouseUpAsButtonEvent -= new Button.EventHandler_MouseUpAsButton(BtnLevels_OnMouseUpAsButton);
+        _btnMainMenu.MouseUpAsButtonEvent -= new Button.EventHandler_MouseUpAsButton(BtnMainMenu_OnMouseUpAsButton);
 	}
 	
 	void Update ()

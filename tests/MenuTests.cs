@@ -101,7 +101,7 @@ public class MenuTests
 		Assert.Equal(-100, strip.position.y);
 		Assert.StartsWith("scene scMenuSetSelect", host.Run("drag Set2 0,100"));
 		host.Run("wait 3");
-		Assert.Equal(0, strip.position.y, 0.5);
+		Assert.Equal(0, strip.position.y);
 	}
 
 	[Fact]
@@ -205,6 +205,15 @@ public class MenuTests
 		Assert.StartsWith("scene " + scene + "\n", host.Run("click btnNext"));
 		Assert.Equal(nextSet, Game.LevelSet);
 		Assert.Equal(nextLevel, Game.LevelNo);
+	}
+
+	[Theory]
+	[InlineData(1, 20, 2, 0)]
+	[InlineData(4, 20, 0, 0)]
+	public void ConfigNextLevelMovesOnPastTheLastLevelOfASet(int set, int level, int nextSet, int nextLevel)
+	{
+		Config.NextLevel(ref set, ref level);
+		Assert.Equal(new[] { nextSet, nextLevel }, new[] { set, level });
 	}
 
 	[Fact]
