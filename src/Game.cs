@@ -138,7 +138,7 @@ public class Game : MonoBehaviour
         // Scales x by screen aspect over design aspect. For example, 1280/852 is about 1.502 and a
         // 16:9 screen is 1.778, which gives a factor of about 1.18.
         float aspectD = 1280.0f / 852.0f;
-        float aspect = (1.0f * Screen.width / (float)Screen.height);
+        float aspect = (1.0f * Screen.width / Screen.height);
         Camera.main.projectionMatrix = Matrix4x4.Scale(new Vector3(aspect / aspectD, 1.0f, 1)) * Camera.main.projectionMatrix;
 
         GameObject goDebugText = GameObject.Find("DebugText");
@@ -348,9 +348,9 @@ public class Game : MonoBehaviour
         if (IsLevelEnd())
         {
             Config.SaveStatInfo(true);
-            LevelEnd_Water = (int)(ResourceWater != null ? ResourceWater.Capacity : 0);
-            LevelEnd_Wood = (int)(ResourceWood != null ? ResourceWood.Capacity : 0);
-            LevelEnd_Coal = (int)(ResourceCoal != null ? ResourceCoal.Capacity : 0);
+            LevelEnd_Water = ResourceWater != null ? ResourceWater.Capacity : 0;
+            LevelEnd_Wood = ResourceWood != null ? ResourceWood.Capacity : 0;
+            LevelEnd_Coal = ResourceCoal != null ? ResourceCoal.Capacity : 0;
             Application.LoadLevel("scLevelEnd");
         }
         else if (IsLevelLost())

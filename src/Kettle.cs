@@ -104,7 +104,7 @@ public class Kettle : Station
 
         Kettle k = go.GetComponent<Kettle>();
         // FireState defaults to a full fire when the node does not set it.
-        k._fireState = 1* Actor.GetParamInt(node, "FireState", KETTLE_FIRE_LIVE);
+        k._fireState = Actor.GetParamInt(node, "FireState", KETTLE_FIRE_LIVE);
         if (Actor.Style == "Kettle1")
         {
             k.Type = Globals.eActorTypes.A_STATION_FIRST;

@@ -39,9 +39,9 @@ public class LevelEnd : MonoBehaviour
         resList = new List<GameObject>();
         // Leftover amounts come from the finished level. The Dest copies keep the full amount
         // while the live fields are tweened down to 0.
-        iResWater = iResDestWater = (int)Game.LevelEnd_Water;
-        iResWood = iResDestWood = (int)Game.LevelEnd_Wood;
-        iResCoal = iResDestCoal = (int)Game.LevelEnd_Coal;
+        iResWater = iResDestWater = Game.LevelEnd_Water;
+        iResWood = iResDestWood = Game.LevelEnd_Wood;
+        iResCoal = iResDestCoal = Game.LevelEnd_Coal;
 
         if (iResWater > 0)
         {
