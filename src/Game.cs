@@ -98,7 +98,7 @@ public class Game : MonoBehaviour
         ResourceWater = null;
 
         GameObject goCamera = GameObject.Find("Main Camera");
-        AudioClip clip = null;
+        AudioClip clip;
         // Music rotates by level number: levels 0, 3, 6... get InGame, levels 1, 4, 7... get
         // InGame2, and the rest get InGame1.
         if (Game.LevelNo % 3 == 0) {
@@ -110,7 +110,7 @@ public class Game : MonoBehaviour
             clip = (AudioClip)Instantiate(Resources.Load("Audio/InGame1"));
 
         }
-        goCamera.GetComponent<AudioSource>().audio.clip = clip;
+        goCamera.GetComponent<AudioSource>().clip = clip;
 
         Coin = 0;
 

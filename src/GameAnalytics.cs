@@ -36,7 +36,7 @@ public class GameAnalytics : MonoBehaviour {
             byte[] plainTextBytes = System.Text.Encoding.UTF8.GetBytes(data);
             string dB64 = System.Convert.ToBase64String(plainTextBytes);
 
-            string url = string.Empty;
+            string url;
 
             if (isDeveloper)
             {

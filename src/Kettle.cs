@@ -192,7 +192,7 @@ public class Kettle : Station
 
     public bool IsWorking()
     {
-        return (_fireState > 0 && _waterState > 0) ? true : false;
+        return _fireState > 0 && _waterState > 0;
     }
 
     public void SoulSaved()

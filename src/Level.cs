@@ -21,8 +21,7 @@ public class Level : MonoBehaviour
         SoulsToSave = 0;
 
         XmlDocument xmlDoc = new XmlDocument();
-        string resPath = string.Empty;
-        resPath = string.Format("Data/Set_{0}/Level_{0}_{1}", Game.LevelSet.ToString("0,#"), Game.LevelNo.ToString("0,#"));
+        string resPath = string.Format("Data/Set_{0}/Level_{0}_{1}", Game.LevelSet.ToString("0,#"), Game.LevelNo.ToString("0,#"));
         try
         {
 
@@ -70,8 +69,7 @@ public class Level : MonoBehaviour
         {
             // Loading stops at the first error. Actors already created stay in the scene,
             // SoulsToSave holds only the souls counted so far, and false is returned.
-            string strError = e.Message;
-            Console.WriteLine(strError);
+            Console.WriteLine(e.Message);
             return false;
 
         }

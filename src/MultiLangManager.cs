@@ -31,9 +31,8 @@ public class MultiLangManager
         _culture = culture;
         _dictionary = new Hashtable();
         
-        TextAsset textAsset = new TextAsset();
         // With culture "en" this loads "Texts/Language.en" from Resources.
-        textAsset = (TextAsset)Resources.Load(string.Format("Texts/{0}.{1}", _fileName, _culture), typeof(TextAsset));
+        TextAsset textAsset = (TextAsset)Resources.Load(string.Format("Texts/{0}.{1}", _fileName, _culture), typeof(TextAsset));
         //XML문서 생성    
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.LoadXml(textAsset.text);
@@ -62,11 +61,8 @@ public class MultiLangManager
 
     public static Texture2D GetGamePlanTexture(int _index)
     {
-        Texture2D tmpTexture;
         // Index 3 with culture "en" loads "GamePlan/en/gamePlanStep3".
-        tmpTexture = (Texture2D)Resources.Load(string.Format("{0}/{1}/{2}{3}", _dirGamePlan, _culture, _fileGamePlan, _index), typeof(Texture2D));
-
-        return tmpTexture;
+        return (Texture2D)Resources.Load(string.Format("{0}/{1}/{2}{3}", _dirGamePlan, _culture, _fileGamePlan, _index), typeof(Texture2D));
     }
 
 }
