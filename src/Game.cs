@@ -137,7 +137,7 @@ public class Game : MonoBehaviour
 
         // Scales x by screen aspect over design aspect. For example, 1280/852 is about 1.502 and a
         // 16:9 screen is 1.778, which gives a factor of about 1.18.
-        float aspectD = 1280.0f / 852.0f;
+        float aspectD = SCREEN_WIDTH / SCREEN_HEIGHT;
         float aspect = (1.0f * Screen.width / Screen.height);
         Camera.main.projectionMatrix = Matrix4x4.Scale(new Vector3(aspect / aspectD, 1.0f, 1)) * Camera.main.projectionMatrix;
 
