@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class Drag : MonoBehaviour 
 {
-	int res = 0;
+	int _setIndex = 0;
 	public static float Speed;
 	public float uperLimitY = -200;
 	public float lowerLimitY = 2306;
@@ -185,19 +185,19 @@ public class Drag : MonoBehaviour
 				if (dSqrToTarget < bestDist)
 				{
 					bestDist = dSqrToTarget;	
-					res = i;
+					_setIndex = i;
 				}
 			}
 		}
 		else
 		{
-			res += _direction;
-			if (res > 4)
-				res = 4;
-			if (res < 0)
-				res = 0;
+			_setIndex += _direction;
+			if (_setIndex > 4)
+				_setIndex = 4;
+			if (_setIndex < 0)
+				_setIndex = 0;
 		}
 		
-		return _sets[res].transform;
+		return _sets[_setIndex].transform;
 	}
 }

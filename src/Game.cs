@@ -447,8 +447,8 @@ public class Game : MonoBehaviour
     /// </summary>
     public static void Play(AudioClip[] clipList)
     {
-        int _clip = UnityEngine.Random.Range(0, clipList.Length);
-        AudioSource.PlayClipAtPoint(clipList[_clip], new Vector3(0, 0, 0));
+        int index = UnityEngine.Random.Range(0, clipList.Length);
+        AudioSource.PlayClipAtPoint(clipList[index], new Vector3(0, 0, 0));
 
     }
 
